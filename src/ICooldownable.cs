@@ -1,0 +1,4 @@
+public interface ICooldownable
+{
+    void Cooldown();
+}
