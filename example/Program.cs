@@ -42,6 +42,7 @@ public static class Program
             case "scene":
                 buttons.Clear();
                 if (words[1] == "menu") Engine.LoadScene(Menu.Build);
+                else if (words[1] == "battle") Engine.LoadScene(Battle.Build);
                 else throw new System.ArgumentException(words[1]);
                 Engine.Step();
                 break;

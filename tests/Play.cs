@@ -34,6 +34,37 @@ static class Play
         Run(commands);
     }
 
+    /// <summary>
+    /// Opens the battle as `scene battle` does, with the bot held back unless asked for.
+    /// </summary>
+    public static void Battle(bool bot = false)
+    {
+        Engine.LoadScene(global::Battle.Build);
+        Find("AIBot").SetActive(bot);
+        Engine.Step();
+    }
+
+    public static GameObject Hand(int id)
+    {
+        return Object.FindObjectOfType<CardInitiallizer>().cards[id];
+    }
+
+    /// <summary>
+    /// Plays a hand card for a side, as Drag1 and the bot do; a monster card's monster is returned.
+    /// </summary>
+    public static Monster Summon(int id, Card.Owner owner, float x, float y)
+    {
+        Hand(id).GetComponent<IPlayable>().Summon(owner, new Vector3(x, y, 0));
+        Transform board = GameManager.Instanse.board.transform;
+        return board.GetChild(board.childCount - 1).GetComponent<Monster>();
+    }
+
+    public static Monster[] Monsters(Card.Owner owner)
+    {
+        return Engine.Objects.Select(gameObject => gameObject.GetComponent<Monster>())
+            .Where(monster => monster != null && monster.gameObject.activeInHierarchy && monster.owner == owner).ToArray();
+    }
+
     public static void Run(params string[] commands)
     {
         foreach (string command in commands) Program.Run(command);
