@@ -40,10 +40,9 @@ public static class Program
         switch (words[0])
         {
             case "scene":
+                System.Action build = words[1] == "menu" ? Menu.Build : words[1] == "battle" ? Battle.Build : throw new System.ArgumentException(words[1]);
                 buttons.Clear();
-                if (words[1] == "menu") Engine.LoadScene(Menu.Build);
-                else if (words[1] == "battle") Engine.LoadScene(Battle.Build);
-                else throw new System.ArgumentException(words[1]);
+                Engine.LoadScene(build);
                 Engine.Step();
                 break;
             case "down":
@@ -56,7 +55,8 @@ public static class Program
                 Engine.Hold(System.Enum.Parse<KeyCode>(words[1], true));
                 break;
             case "wait":
-                for (float t = 0; t < Number(words[1]); t += Time.deltaTime) Engine.Step();
+                float seconds = Number(words[1]);
+                for (float t = 0; t < seconds; t += Time.deltaTime) Engine.Step();
                 break;
             case "press":
                 Press(words[1]);
