@@ -71,7 +71,6 @@ public static class Battle
             Program.AddCollider(card, 0.45f, true);
             card.AddComponent<CardPlace>().cardID = i;
             Card script = Cards.Add(card, i, false);
-            script.owner = Card.Owner.player;
             script.cooldownSprite = Program.Make("Cooldown", card.transform, 10 + i, -10, "CardCooldown");
             Program.AddImage(script.cooldownSprite, "cooldown");
             Program.AddCollider(script.cooldownSprite, 0.45f, true);
