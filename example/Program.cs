@@ -119,7 +119,7 @@ public static class Program
     {
         GameObject button = Make(name, parent, x, y);
         AddText(button, name);
-        buttons[name] = new KeyValuePair<GameObject, System.Action>(button, onClick);
+        AddButton(button, onClick);
         return button;
     }
 

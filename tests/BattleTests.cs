@@ -18,11 +18,6 @@ public class BattleTests
         Assert.InRange((velocity - (to - monster.transform.position).normalized * monster.movespeed).magnitude, 0, 1e-4f);
     }
 
-    static T Get<T>(string name)
-    {
-        return Play.Find(name).GetComponent<T>();
-    }
-
     [Fact]
     public void BattleOpensWithTheLandAboveTheBannerAndTheDeckInHand()
     {
@@ -46,16 +41,16 @@ public class BattleTests
         Play.Battle();
 
         Play.Run("down 90 60");
-        Assert.Equal(0.3f, Get<SpriteRenderer>("PlayerZoneL").color.a);
-        Assert.Equal(1, Get<SpriteRenderer>("PlayerZoneL").color.g);
-        Assert.Equal(1, Get<SpriteRenderer>("BotZoneR").color.r);
+        Assert.Equal(0.3f, Play.Get<SpriteRenderer>("PlayerZoneL").color.a);
+        Assert.Equal(1, Play.Get<SpriteRenderer>("PlayerZoneL").color.g);
+        Assert.Equal(1, Play.Get<SpriteRenderer>("BotZoneR").color.r);
 
         Play.Run("up 150 300");
         Monster knight = Assert.Single(Play.Monsters(Owner.player));
         Assert.Equal("Knight", knight.name);
         Assert.Equal(new Vector3(-1.25f, -1.875f, 0), knight.transform.position);
         Assert.Equal(GameManager.Instanse.board.transform, knight.transform.parent);
-        Assert.Equal(0, Get<SpriteRenderer>("PlayerZoneL").color.a);
+        Assert.Equal(0, Play.Get<SpriteRenderer>("PlayerZoneL").color.a);
         Assert.Equal(GameManager.Instanse.cardPlaces[0].position, Play.Hand(0).transform.position);
 
         // On cooldown the card cannot be picked; its overlay empties over the cooldown.
@@ -82,7 +77,7 @@ public class BattleTests
         Play.Fresh();
         Play.Battle();
         Monster knight = Play.Summon(0, Owner.player, -1.25f, -1.875f);
-        Tower tower = Get<Tower>("BotTowerL");
+        Tower tower = Play.Get<Tower>("BotTowerL");
 
         float nearestToBridge = 9;
         bool barShown = false;
@@ -96,8 +91,8 @@ public class BattleTests
 
         Assert.True(knight == null);
         Assert.InRange(nearestToBridge, 0, 0.05f);
-        Assert.Equal(Owner.player, Get<AreaAvailability>("BotZoneL").owner);
-        Assert.Equal(Owner.bot, Get<AreaAvailability>("BotZoneR").owner);
+        Assert.Equal(Owner.player, Play.Get<AreaAvailability>("BotZoneL").owner);
+        Assert.Equal(Owner.bot, Play.Get<AreaAvailability>("BotZoneR").owner);
         Assert.True(barShown);
         Assert.InRange(tower.currentHP, 0, 470);
         Assert.Equal(0, (500 - tower.currentHP) % 30);
@@ -163,11 +158,6 @@ public class BattleTests
 
 public class SpellAndBotTests
 {
-    static T Get<T>(string name)
-    {
-        return Play.Find(name).GetComponent<T>();
-    }
-
     static void Cast(int id, float x, float y)
     {
         Play.Hand(id).GetComponent<IPlayable>().Summon(Owner.player, new Vector3(x, y, 0));
@@ -182,8 +172,8 @@ public class SpellAndBotTests
         Monster knight = Play.Summon(0, Owner.player, -1.25f, -1.875f);
         Monster orc = Play.Summon(5, Owner.bot, 1.25f, 1.875f);
         Engine.Step();
-        Tower playerTower = Get<Tower>("PlayerTowerL");
-        Tower botTower = Get<Tower>("BotTowerR");
+        Tower playerTower = Play.Get<Tower>("PlayerTowerL");
+        Tower botTower = Play.Get<Tower>("BotTowerR");
 
         Cast(13, 0, -2);
         Cast(14, 0, -2);
@@ -241,7 +231,7 @@ public class SpellAndBotTests
         Cast(10, -1.25f, -1.875f);
         Assert.Equal(new[] { 30f, 30f, 30f, 90f }, goblins.Select(goblin => goblin.currentHP));
         Assert.Equal(300, friend.currentHP);
-        Assert.Equal(500, Get<Tower>("BotTowerL").currentHP);
+        Assert.Equal(500, Play.Get<Tower>("BotTowerL").currentHP);
     }
 
     [Fact]
@@ -249,8 +239,8 @@ public class SpellAndBotTests
     {
         Play.Fresh();
         Play.Battle();
-        AreaAvailability botZone = Get<AreaAvailability>("BotZoneL");
-        AreaAvailability playerZone = Get<AreaAvailability>("PlayerZoneR");
+        AreaAvailability botZone = Play.Get<AreaAvailability>("BotZoneL");
+        AreaAvailability playerZone = Play.Get<AreaAvailability>("PlayerZoneR");
 
         Cast(19, 0, -2);
         Engine.Step();
@@ -334,7 +324,7 @@ public class SpellAndBotTests
         Play.Fresh();
         GameInfo.winStreak = 3;
         Play.Battle();
-        Tower tower = Get<Tower>("PlayerTowerL");
+        Tower tower = Play.Get<Tower>("PlayerTowerL");
         Tower castle = GameManager.Instanse.playerCastle.GetComponent<Tower>();
         tower.TakeDamage(501);
         castle.TakeDamage(1000);

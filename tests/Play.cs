@@ -94,6 +94,11 @@ static class Play
         return Engine.Objects.First(gameObject => gameObject.name == name);
     }
 
+    public static T Get<T>(string name)
+    {
+        return Find(name).GetComponent<T>();
+    }
+
     public static string Text(string name)
     {
         return Find(name).GetComponent<Text>().text;
