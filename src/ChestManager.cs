@@ -108,7 +108,7 @@ public class ChestManager : MonoBehaviour
                 chestStages[i] = ChestStage.chestPlaced;
                 break;
             }
-            else Debug.Log("There is no free chest places");
+            else if (i == chestStages.Length - 1) Debug.Log("There is no free chest places");
         }
         UpdateChestImages();
     }

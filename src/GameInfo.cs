@@ -71,6 +71,7 @@ public class GameInfo : MonoBehaviour
                 cardLevels[i] += 1;
                 Debug.Log("levelups");
             }
+            SaveCardLevels();
         }
 
         if (Input.GetKey(KeyCode.D))

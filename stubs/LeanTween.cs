@@ -6,10 +6,12 @@ using UnityEngine;
 public static class LeanTween
 {
     /// <summary>
-    /// Moves the object from where it is to the point over the seconds, ending exactly there.
+    /// Moves the object from where it is to the point over the seconds, ending exactly there. A
+    /// tween of no object moves nothing.
     /// </summary>
     public static void move(GameObject gameObject, Vector3 to, float time)
     {
+        if (gameObject == null) return;
         var runner = new GameObject("LeanTween");
         runner.AddComponent<LeanTweenRunner>().StartCoroutine(Move(runner, gameObject, to, time));
     }

@@ -60,9 +60,11 @@ public class MenuTests
         Assert.False(Marked(0));
         Assert.Equal(new Vector3(270, 640, 0), Card(2).transform.position);
 
-        // A locked card cannot be picked, nor can a closed one.
-        Play.Restart("down 170 640", "up 220 800", "down 470 640", "up 320 800");
+        // A locked card cannot be picked, nor, on a new save, can a closed one.
+        Play.Restart("down 170 640", "up 220 800");
         Assert.Equal(new[] { 2, 1, 3, 10 }, GameInfo.cardsSelectedIDs);
+        Play.Fresh("down 470 640", "up 320 800");
+        Assert.Equal(new[] { 0, 1, 3, 10 }, GameInfo.cardsSelectedIDs);
 
         // Dropped off the slots, the card goes back to its place.
         Play.Fresh("key U", "scene menu", "down 270 640", "up 300 300");
@@ -118,11 +120,13 @@ public class MenuTests
         Assert.Equal(Stage.noChest, ChestManager.Instance.chestStages[1]);
         Assert.False(Play.Find("LevelsPanel").activeSelf);
 
-        // With all four slots full, a win adds no chest.
-        Play.Run("key C", "scene menu", "key C", "scene menu", "key C", "scene menu");
+        // A later free slot takes the chest without a complaint; with all four full, a win adds no
+        // chest and says so once.
+        string placing = Play.Output("key C", "scene menu", "key C", "scene menu", "key C", "scene menu");
+        Assert.DoesNotContain("There is no free chest places", placing);
         string output = Play.Output("key C", "scene menu");
         Assert.All(ChestManager.Instance.chestStages, stage => Assert.Equal(Stage.chestPlaced, stage));
-        Assert.Contains("There is no free chest places", output);
+        Assert.Single(output.Split('\n'), line => line.Contains("There is no free chest places"));
     }
 
     [Fact]
@@ -203,6 +207,11 @@ public class MenuTests
         Assert.Contains("levelups", output);
         Assert.Contains("Card0 level is 1", output);
         Assert.Contains("Card19 level is 0", output);
+
+        // The raised levels are saved at once and outlast a restart.
+        Play.Restart();
+        Assert.Equal(1, GameInfo.cardLevels[0]);
+        Assert.Equal(0, GameInfo.cardLevels[2]);
     }
 
     [Fact]
