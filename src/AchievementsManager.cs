@@ -13,7 +13,8 @@ public static class AchievementsManager
     public static void AddProgress(string id, int steps)
     {
         string key = GameInfo.path + "achievement" + id;
-        PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key, 0) + steps);
-        Debug.Log(string.Format("Achievement {0} progress: {1}", id, PlayerPrefs.GetInt(key, 0)));
+        int progress = PlayerPrefs.GetInt(key, 0) + steps;
+        PlayerPrefs.SetInt(key, progress);
+        Debug.Log(string.Format("Achievement {0} progress: {1}", id, progress));
     }
 }
