@@ -15,7 +15,7 @@ public class Amazon : Monster
 
         hpSlider.currentHP = currentHP;
 
-        if (currentHP < 0) Destroy(gameObject);
+        if (currentHP <= 0) Destroy(gameObject);
 
         UpdateActionImage();
 

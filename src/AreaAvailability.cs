@@ -54,22 +54,20 @@ public class AreaAvailability : MonoBehaviour
 
     public void ManageFog()
     {
-        // Fog covers only zones not owned by fogOwner. The appearing and disappearing stages are
-        // not handled here, so a running fade is not restarted every frame.
-        if (GameManager.Instanse.fog)
+        // Fog covers only zones not owned by fogOwner, and clears from a zone that fogOwner takes.
+        // The appearing and disappearing stages are not handled here, so a running fade is not
+        // restarted every frame.
+        if (GameManager.Instanse.fog && GameManager.Instanse.fogOwner != owner)
         {
-            if (GameManager.Instanse.fogOwner != owner)
+            switch (fogStage)
             {
-                switch (fogStage)
-                {
-                    case FogStage.none:
-                        StartCoroutine(FogAppear(fogAppearingTime));
-                        fogStage = FogStage.appearing;
-                        break;
-                    case FogStage.yes:
-                        fogSprite.color = fullColor;
-                        break;
-                }
+                case FogStage.none:
+                    StartCoroutine(FogAppear(fogAppearingTime));
+                    fogStage = FogStage.appearing;
+                    break;
+                case FogStage.yes:
+                    fogSprite.color = fullColor;
+                    break;
             }
         }
         else

@@ -118,9 +118,8 @@ public class Cannon : MonoBehaviour
     public void TryToFindTarget()
     {
         // Destroyed monsters compare equal to null in Unity, so they are pruned before distances
-        // are measured.
-        var result = potentialTargets.Where(gameObject => gameObject != null).ToList();
-        potentialTargets = result;
+        // are measured. The list is pruned in place: it is the one registered with GameManager.
+        potentialTargets.RemoveAll(gameObject => gameObject == null);
         FindClosestTarget2D(potentialTargets);
     }
 

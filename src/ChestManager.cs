@@ -211,6 +211,8 @@ public class ChestManager : MonoBehaviour
         int yearNow = System.DateTime.Now.Year;
 
         System.DateTime theFirst = new System.DateTime(yearNow, 1, 1);
+        // A start later in the year than now was saved last year: count from last year's first day.
+        if ((float)(System.DateTime.Now - theFirst).TotalSeconds < startOpeningTime) theFirst = theFirst.AddYears(-1);
         // Example: start 1000, open time 3600 and now 2000 leave 2600 seconds.
         remainingTimeToOpen = (startOpeningTime + GameInfo.timeToOpenChest) - (float)(System.DateTime.Now - theFirst).TotalSeconds;        
     }

@@ -18,7 +18,7 @@ public class Dragon : Monster {
 
 		hpSlider.currentHP = currentHP;
 
-		if(currentHP < 0)
+		if(currentHP <= 0)
 		{
 			Destroy(gameObject);
 		}

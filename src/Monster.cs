@@ -44,7 +44,7 @@ public class Monster : MonsterCard, IDamageble
 
         hpSlider.currentHP = currentHP;
 
-        if (currentHP < 0) Destroy(gameObject);
+        if (currentHP <= 0) Destroy(gameObject);
 
         UpdateActionImage();
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A tower or a castle. Below 0 HP it falls; a falling castle decides the battle, and the result
+/// A tower or a castle. At 0 HP or below it falls; a falling castle decides the battle, and the result
 /// is saved for the menu's reward chest.
 /// </summary>
 public class Tower : MonoBehaviour, IDamageble
@@ -23,7 +23,7 @@ public class Tower : MonoBehaviour, IDamageble
     {
         hpSlider.currentHP = currentHP;
 
-        if (currentHP < 0) Fall();
+        if (currentHP <= 0) Fall();
     }
 
     public void TakeDamage(float damage)

@@ -113,6 +113,13 @@ public class BattleTests
         Heading(dragon, new Vector3(0, 3.5f, 0));
         Assert.Equal(Monster.Action.move, knight.action);
         Assert.Equal("Knight moving", knight.GetComponent<SpriteRenderer>().sprite.name);
+
+        // Both die at exactly zero HP.
+        knight.TakeDamage(knight.currentHP);
+        dragon.TakeDamage(dragon.currentHP);
+        Engine.Step();
+        Assert.True(knight == null);
+        Assert.True(dragon == null);
     }
 
     [Fact]
@@ -135,6 +142,10 @@ public class BattleTests
         Assert.True(amazon.localTarget == null);
         Assert.DoesNotContain(GameManager.potentialTargetTrackers, list => list.Contains(target));
         Assert.True(amazon.currentHP < 150);
+
+        amazon.TakeDamage(amazon.currentHP);
+        Engine.Step();
+        Assert.True(amazon == null);
     }
 
     [Fact]
@@ -144,9 +155,12 @@ public class BattleTests
         Play.Battle();
         Monster goblin = Play.Summon(4, Owner.bot, 0, -1.2f);
         Engine.Step();
+        // The list a cannon fills after retargeting is still the one GameManager holds.
+        Cannon cannon = Play.Find("PlayerTowerL").transform.GetChild(1).GetComponent<Cannon>();
+        Assert.Contains(GameManager.potentialTargetTrackers, list => list == cannon.potentialTargets);
 
         // Player cannons do not turn the extra half circle: offset (1.25, 1.3) gives -43.9 degrees.
-        Assert.Equal(-43.9f, Play.Find("PlayerTowerL").transform.GetChild(1).eulerAngles.z, 1);
+        Assert.Equal(-43.9f, cannon.transform.eulerAngles.z, 1);
         Assert.Equal(goblin.gameObject, Object.FindObjectOfType<Bullet>().target);
         Play.Run("wait 0.4");
         Assert.Equal(0, (90 - goblin.currentHP) % 20);
@@ -319,15 +333,15 @@ public class SpellAndBotTests
     }
 
     [Fact]
-    public void OnlyACastleBelowZeroDecidesTheBattleAndALossEndsTheStreak()
+    public void OnlyACastleAtZeroHPDecidesTheBattleAndALossEndsTheStreak()
     {
         Play.Fresh();
         GameInfo.winStreak = 3;
         Play.Battle();
         Tower tower = Play.Get<Tower>("PlayerTowerL");
         Tower castle = GameManager.Instanse.playerCastle.GetComponent<Tower>();
-        tower.TakeDamage(501);
-        castle.TakeDamage(1000);
+        tower.TakeDamage(500);
+        castle.TakeDamage(999);
         string output = Play.Output("wait 0.1");
         Assert.True(tower == null);
         Assert.True(castle != null);

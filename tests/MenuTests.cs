@@ -192,6 +192,13 @@ public class MenuTests
         Assert.Equal(0, Play.Pref("chestStage0"));
         Play.Run("press CloseReward");
         Assert.False(Play.Find("RewardPanel").activeSelf);
+
+        // A chest started a minute before New Year is a year old.
+        Play.Fresh("key C", "scene menu", "press Chest0");
+        var newYear = new System.DateTime(System.DateTime.Now.Year, 1, 1);
+        PlayerPrefs.SetFloat(GameInfo.path + "startOpeningTime", (float)(newYear - newYear.AddYears(-1)).TotalSeconds - 60);
+        Play.Restart();
+        Assert.Equal(Stage.ready, ChestManager.Instance.chestStages[0]);
     }
 
     [Fact]
