@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A tower or a castle. At 0 HP or below it falls; a falling castle decides the battle, and the result
-/// is saved for the menu's reward chest.
+/// A tower or a castle. At 0 HP or below it falls; a falling castle decides the battle, and the
+/// result is saved for the menu's reward chest.
 /// </summary>
 public class Tower : MonoBehaviour, IDamageble
 {
