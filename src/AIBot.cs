@@ -59,7 +59,7 @@ public class AIBot : MonoBehaviour
 
         Vector3 position = GetRandomPosition();
 
-        GameObject summoned = (GameObject)Instantiate(monster, position, Quaternion.identity);
+        GameObject summoned = Instantiate(monster, position, Quaternion.identity);
         summoned.transform.SetParent(GameManager.Instanse.board.transform);
         // Summoned monsters gain the win streak as extra level. Their stats come from
         // GameInfo.cardLevels for the same card ID.

@@ -42,7 +42,7 @@ public class Amazon : Monster
     {
         action = Action.attack;
         Stop();
-        var arrow = (GameObject)Instantiate(arrowPrefab, transform.position, Quaternion.Euler(DefineDirection(gameObject, localTarget)));
+        var arrow = Instantiate(arrowPrefab, transform.position, Quaternion.Euler(DefineDirection(gameObject, localTarget)));
         arrow.GetComponent<Arrow>().target = localTarget;
         arrow.GetComponent<Rigidbody2D>().velocity = DefineBulletSpeed();
         arrow.GetComponent<Arrow>().damage = damage;

@@ -79,7 +79,7 @@ public class Cannon : MonoBehaviour
 
     private void Shoot()
     {
-        var bullet = (GameObject)Instantiate(bulletPrefab, firePlace.position, Quaternion.identity);
+        var bullet = Instantiate(bulletPrefab, firePlace.position, Quaternion.identity);
         bullet.GetComponent<Bullet>().target = target;
         bullet.GetComponent<Rigidbody2D>().velocity = DefineBulletSpeed();
         bullet.GetComponent<Bullet>().damage = damage;
