@@ -73,8 +73,6 @@ public class Drag : MonoBehaviour {
 
 		if (cardDragging)
 		{
-			Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
-
 			Vector3 curPosition = Input.mousePosition + offset;
 			targetCard.transform.position = curPosition;
 		}
@@ -88,8 +86,6 @@ public class Drag : MonoBehaviour {
 
 	GameObject GetClickedObject()
 	{
-		GameObject targetObject = null;
-
 		RaycastHit2D[] hits = Physics2D.RaycastAll(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10.0f), Vector2.zero );
 
 		if(hits.Length != 0)
@@ -117,7 +113,7 @@ public class Drag : MonoBehaviour {
 			}
         }
 		
-		return targetObject;
+		return null;
 	}
 
 	public void TryToDoCard()

@@ -46,8 +46,6 @@ public class Drag1 : MonoBehaviour {
 
 		if(cardDragging)
         {
-			Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenSpace.z);
-
 			Vector3 curPosition = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10.0f)) + offset;
 			targetCard.transform.position = curPosition;
 		}
@@ -55,8 +53,6 @@ public class Drag1 : MonoBehaviour {
 
 	GameObject GetClickedObject()
 	{
-		GameObject targetObject = null;
-
 		RaycastHit2D[] hits = Physics2D.RaycastAll(Camera.main.ScreenToWorldPoint(
 		new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10.0f)), Vector2.zero );
 
@@ -84,7 +80,7 @@ public class Drag1 : MonoBehaviour {
 			}
         }
 		
-		return targetObject;
+		return null;
 	}
 
 	public void TryToDoCard()
