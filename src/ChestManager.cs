@@ -73,12 +73,12 @@ public class ChestManager : MonoBehaviour
 
     public void SaveOpeningChestID()
     {
-        PlayerPrefs.SetInt(string.Format(GameInfo.path + "OpeningChestID"), openingChestID);
+        PlayerPrefs.SetInt(GameInfo.path + "OpeningChestID", openingChestID);
     }
 
     public void LoadOpeningChestID()
     {
-        openingChestID = PlayerPrefs.GetInt(string.Format(GameInfo.path +"OpeningChestID"), -1);
+        openingChestID = PlayerPrefs.GetInt(GameInfo.path + "OpeningChestID", -1);
     }
 
     public void SaveChests()
@@ -198,12 +198,12 @@ public class ChestManager : MonoBehaviour
 
     public void SaveStartOpeningTime()
     {
-        PlayerPrefs.SetFloat(string.Format(GameInfo.path + "startOpeningTime"), startOpeningTime);
+        PlayerPrefs.SetFloat(GameInfo.path + "startOpeningTime", startOpeningTime);
     }
 
     public void LoadStartOpeningTime()
     {
-        startOpeningTime = PlayerPrefs.GetFloat(string.Format(GameInfo.path + "startOpeningTime"), 0);
+        startOpeningTime = PlayerPrefs.GetFloat(GameInfo.path + "startOpeningTime", 0);
     }
 
     public void UpdateTimeRemaining()

@@ -60,7 +60,7 @@ public class DescriptionPanel : MonoBehaviour {
 
 	void UpdateCardNameText()
     {
-		describedCardNametext.text = cards[describedCardID].name + string.Empty;
+		describedCardNametext.text = cards[describedCardID].name;
 	}
 
 	void UpdateDescription()
@@ -113,7 +113,7 @@ public class DescriptionPanel : MonoBehaviour {
                 {
 					characteristicksTexts[0].text = string.Format("Damage to castle: {0}", (Mathf.Round(cards[describedCardID].GetComponent<Earthshake>().castleDamage * 10.0f) / 10.0f));
 					characteristicksTexts[1].text = string.Format("Number of impulses: {0}", Mathf.Round(cards[describedCardID].GetComponent<Earthshake>().repeat * 10.0f) / 10.0f);
-					characteristicksTexts[2].text = string.Format("Targets: all towers");
+					characteristicksTexts[2].text = "Targets: all towers";
 					characteristicksTexts[3].text = string.Empty;
 					characteristicksTexts[4].text = string.Empty;
 					break;
@@ -121,7 +121,7 @@ public class DescriptionPanel : MonoBehaviour {
 			case 12:
                 {
 					characteristicksTexts[0].text = string.Format("Damage to minions: {0}", (Mathf.Round(cards[describedCardID].GetComponent<Epidemy>().minionDamage * 10.0f) / 10.0f));
-					characteristicksTexts[1].text = string.Format("Targets: all minions");
+					characteristicksTexts[1].text = "Targets: all minions";
 					characteristicksTexts[2].text = string.Empty;
 					characteristicksTexts[3].text = string.Empty;
 					characteristicksTexts[4].text = string.Empty;
@@ -130,7 +130,7 @@ public class DescriptionPanel : MonoBehaviour {
 			case 13:
                 {
 					characteristicksTexts[0].text = string.Format("Damage multiplier: x{0}", (Mathf.Round(cards[describedCardID].GetComponent<PowerUpElixir>().damageMiltiplier * 10.0f) / 10.0f));
-					characteristicksTexts[1].text = string.Format("Targets: all frendly minions");
+					characteristicksTexts[1].text = "Targets: all frendly minions";
 					characteristicksTexts[2].text = string.Empty;
 					characteristicksTexts[3].text = string.Empty;
 					characteristicksTexts[4].text = string.Empty;
@@ -139,7 +139,7 @@ public class DescriptionPanel : MonoBehaviour {
 			case 14:
                 {
 					characteristicksTexts[0].text = string.Format("Damage multiplier: x{0}", (Mathf.Round(cards[describedCardID].GetComponent<PowerDownElixir>().damageMiltiplier * 10.0f)  /10.0f));
-					characteristicksTexts[1].text = string.Format("Targets: all enemy minions");
+					characteristicksTexts[1].text = "Targets: all enemy minions";
 					characteristicksTexts[2].text = string.Empty;
 					characteristicksTexts[3].text = string.Empty;
 					characteristicksTexts[4].text = string.Empty;
@@ -148,7 +148,7 @@ public class DescriptionPanel : MonoBehaviour {
 			case 15:
                 {
 					characteristicksTexts[0].text = string.Format("Movespeed multiplier: x{0}", (Mathf.Round(cards[describedCardID].GetComponent<MoveSpeedUpElixir>().moveSpeedMiltiplier * 10.0f) / 10.0f));
-					characteristicksTexts[1].text = string.Format("Targets: all frendly minions");
+					characteristicksTexts[1].text = "Targets: all frendly minions";
 					characteristicksTexts[2].text = string.Empty;
 					characteristicksTexts[3].text = string.Empty;
 					characteristicksTexts[4].text = string.Empty;
@@ -157,7 +157,7 @@ public class DescriptionPanel : MonoBehaviour {
 			case 16:
                 {
 					characteristicksTexts[0].text = string.Format("Movespeed multiplier: x{0}", (Mathf.Round(cards[describedCardID].GetComponent<MoveSpeedDownElixir>().moveSpeedMiltiplier * 10.0f) / 10.0f));
-					characteristicksTexts[1].text = string.Format("Targets: all enemy minions");
+					characteristicksTexts[1].text = "Targets: all enemy minions";
 					characteristicksTexts[2].text = string.Empty;
 					characteristicksTexts[3].text = string.Empty;
 					characteristicksTexts[4].text = string.Empty;
@@ -166,7 +166,7 @@ public class DescriptionPanel : MonoBehaviour {
 			case 17:
                 {
 					characteristicksTexts[0].text = string.Format("Health multiplier: x{0}", (Mathf.Round(cards[describedCardID].GetComponent<FortUp>().fortingMiltiplier * 10.0f )/10.0f));
-					characteristicksTexts[1].text = string.Format("Targets: all frendly towers");
+					characteristicksTexts[1].text = "Targets: all frendly towers";
 					characteristicksTexts[2].text = string.Empty;
 					characteristicksTexts[3].text = string.Empty;
 					characteristicksTexts[4].text = string.Empty;
@@ -175,7 +175,7 @@ public class DescriptionPanel : MonoBehaviour {
 			case 18:
                 {
 					characteristicksTexts[0].text = string.Format("Damage multiplier: x{0}", (Mathf.Round(cards[describedCardID].GetComponent<Innovations>().damageMiltiplier * 10.0f) / 10.0f));
-					characteristicksTexts[1].text = string.Format("Targets: all frendly towers");
+					characteristicksTexts[1].text = "Targets: all frendly towers";
 					characteristicksTexts[2].text = string.Empty;
 					characteristicksTexts[3].text = string.Empty;
 					characteristicksTexts[4].text = string.Empty;
@@ -200,7 +200,7 @@ public class DescriptionPanel : MonoBehaviour {
 					// monstertype 0 is shown as melee with no range number.
 					if (cards[describedCardID].GetComponent<MonsterCard>().monstertype == 0)
                     {
-						characteristicksTexts[4].text = string.Format("Range: meelee");
+						characteristicksTexts[4].text = "Range: meelee";
 					}
 					else
                     {

@@ -161,18 +161,18 @@ public class GameInfo : MonoBehaviour
     public void SaveWinAndWinStreak()
     {
         // PlayerPrefs has no bool, so the win is stored as 1 or 0.
-        if(win) PlayerPrefs.SetInt(string.Format(path + "win"), 1);
-        else PlayerPrefs.SetInt(string.Format(path + "win"), 0);
+        if(win) PlayerPrefs.SetInt(path + "win", 1);
+        else PlayerPrefs.SetInt(path + "win", 0);
 
-        PlayerPrefs.SetInt(string.Format(path + "winStreak"), winStreak);
+        PlayerPrefs.SetInt(path + "winStreak", winStreak);
     }
 
     // load win&winStreak
     public void LoadWinAndWinStreak()
     {
         // Any stored value other than 0 reads as a win.
-        win = PlayerPrefs.GetInt(string.Format(path + "win"), 0) == 0 ? false : true;
-        winStreak = PlayerPrefs.GetInt(string.Format(path + "winStreak"), 0);
+        win = PlayerPrefs.GetInt(path + "win", 0) != 0;
+        winStreak = PlayerPrefs.GetInt(path + "winStreak", 0);
     }
 
     /// <summary>
