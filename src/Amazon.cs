@@ -44,7 +44,7 @@ public class Amazon : Monster
         Stop();
         var arrow = Instantiate(arrowPrefab, transform.position, Quaternion.Euler(DefineDirection(gameObject, localTarget)));
         arrow.GetComponent<Arrow>().target = localTarget;
-        arrow.GetComponent<Rigidbody2D>().velocity = DefineBulletSpeed();
+        arrow.GetComponent<Rigidbody2D>().velocity = DefineArrowSpeed();
         arrow.GetComponent<Arrow>().damage = damage;
 
         // The target is dropped once its HP is below zero, even while this arrow is still in
@@ -58,9 +58,9 @@ public class Amazon : Monster
     /// Z rotation in degrees so the arrow faces the target: offset (1, 1) gives -45, and straight
     /// down gives -180.
     /// </summary>
-    private Vector3 DefineDirection(GameObject gameObject1, GameObject gameObject2)
+    private Vector3 DefineDirection(GameObject shooter, GameObject target)
     {
-        Vector3 distanceVector = gameObject2.transform.position - gameObject1.transform.position;
+        Vector3 distanceVector = target.transform.position - shooter.transform.position;
         float angle;
 
         if (distanceVector.y > 0)
@@ -80,7 +80,7 @@ public class Amazon : Monster
     /// <summary>
     /// Velocity points straight at the target: offset (3, 4) and speed 10 give (6, 8).
     /// </summary>
-    private Vector2 DefineBulletSpeed()
+    private Vector2 DefineArrowSpeed()
     {
         Vector3 distanceVector = (localTarget.transform.position - transform.position);
         float speedX = arrowSpeed * distanceVector.normalized.x;

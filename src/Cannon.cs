@@ -118,7 +118,7 @@ public class Cannon : MonoBehaviour
     {
         // Destroyed monsters compare equal to null in Unity, so they are pruned before distances
         // are measured. The list is pruned in place: it is the one registered with GameManager.
-        potentialTargets.RemoveAll(gameObject => gameObject == null);
+        potentialTargets.RemoveAll(monster => monster == null);
         FindClosestTarget2D(potentialTargets);
     }
 

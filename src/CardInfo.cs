@@ -98,8 +98,8 @@ public class CardInfo : MonoBehaviour
     {
         for (int i = 0; i < cardsSelected.Length; i++)
         {
-            int j = cardsSelected[i].GetComponent<CardPlace>().cardID;
-            SetActiveUnawailabilityImage(j);           
+            int cardID = cardsSelected[i].GetComponent<CardPlace>().cardID;
+            SetActiveUnawailabilityImage(cardID);           
         }
     }
 
