@@ -134,7 +134,7 @@ public class Cannon : MonoBehaviour
 
             if (distance < min)
             {
-                target = other.gameObject;
+                target = other;
                 min = distance;
             }
         }
