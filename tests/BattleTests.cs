@@ -210,7 +210,7 @@ public class SpellAndBotTests
         Cast(18, 0, -2);
         Assert.Equal(500 * 1.44f, playerTower.currentHP, 2);
         Assert.Equal(500 * 1.44f, playerTower.hpSlider.maxHP, 2);
-        Assert.Equal(20 * 1.44f, playerTower.GetComponentInParent<Tower>().transform.GetChild(1).GetComponent<Cannon>().damage, 3);
+        Assert.Equal(20 * 1.44f, playerTower.transform.GetChild(1).GetComponent<Cannon>().damage, 3);
         Assert.Equal(20, botTower.transform.GetChild(1).GetComponent<Cannon>().damage);
 
         // Earthshake hits every tower three times and shakes the board back into place.

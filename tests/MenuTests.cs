@@ -113,7 +113,7 @@ public class MenuTests
         Assert.True(Play.Find("LevelsPanel").activeSelf);
         Assert.False(GameInfo.win);
         Assert.Equal(0, Play.Pref("win"));
-        Assert.Equal(1, Play.Pref("chestStage0"));
+        Assert.Equal((int)Stage.chestPlaced, Play.Pref("chestStage0"));
 
         // The win is used up: the next menu adds nothing.
         Play.Run("press CloseLevels", "scene menu");
@@ -189,7 +189,7 @@ public class MenuTests
         Play.Run("press Chest0");
         Assert.True(Play.Find("RewardPanel").activeSelf);
         Assert.False(Play.Find("Chest0").activeSelf);
-        Assert.Equal(0, Play.Pref("chestStage0"));
+        Assert.Equal((int)Stage.noChest, Play.Pref("chestStage0"));
         Play.Run("press CloseReward");
         Assert.False(Play.Find("RewardPanel").activeSelf);
 
@@ -225,7 +225,7 @@ public class MenuTests
     public void AchievementsCountEachConditionThatHolds()
     {
         Play.Fresh();
-        for (int i = 0; i < 20; i++) GameInfo.cardLevels[i] = 9;
+        for (int i = 0; i < GameInfo.cardLevels.Length; i++) GameInfo.cardLevels[i] = 9;
         GameInfo.winStreak = 5;
         GameInfo.Instance.CheckAchievements();
         Assert.Equal(new[] { 1, 0, 1, 1, 1 }, Progress());
